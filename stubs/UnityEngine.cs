@@ -162,6 +162,7 @@ namespace UnityEngine
             }
         }
 
+        public int childCount => children.Count;
         public Transform GetChild(int index) => children[index];
     }
 
