@@ -140,7 +140,7 @@ public class inappurchase : MonoBehaviour
     }
     public void watchVideo()
     {
-       
+        ConsoliAds.Instance.ShowRewardedVideo(ifVideoWatched);
     }
     void ifVideoWatched()
     {
