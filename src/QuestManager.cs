@@ -54,6 +54,7 @@ public class QuestManager : MonoBehaviour {
 
         
         textureValue = PlayerPrefs.GetInt ("setTexture");
+        rend.material = PlayerMat [textureValue];
         MiniMap = (bl_MiniMap)FindObjectOfType(typeof(bl_MiniMap));
         currentScore = 0;
 		currentQuest = PlayerPrefs.GetInt ("currentQuest");
@@ -177,7 +178,6 @@ public class QuestManager : MonoBehaviour {
         currentQuest += 1;
         OkPressed = false;
         PlayerPrefs.SetInt ("currentQuest",currentQuest);
-		PlayerPrefs.SetInt ("Score", PlayerPrefs.GetInt ("Score") + currentScore);
 		SuccessPanel.SetActive (false);
 		temp = false;
 		Time.timeScale = 1;
