@@ -59,7 +59,8 @@ public static class Host
                 Set(targets, member, string.Join(" ", words.Skip(2)));
             else {
                 string[] args = words.Skip(1).ToArray();
-                object target = targets.First(t => Method(t, member, args.Length) != null);
+                object target = targets.FirstOrDefault(t => Method(t, member, args.Length) != null)
+                    ?? throw new ArgumentException("no method " + member + " with " + args.Length + " arguments");
                 MethodInfo m = Method(target, member, args.Length);
                 m.Invoke(target, m.GetParameters().Select((p, i) => Value(args[i], p.ParameterType)).ToArray());
             }
