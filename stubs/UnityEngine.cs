@@ -184,7 +184,7 @@ namespace UnityEngine
     /// </summary>
     public static class Engine
     {
-        public const float step = 0.02f;
+        const float step = 0.02f;
         public static Action<string> builder;
         public static readonly List<GameObject> scene = new List<GameObject>();
         internal static string loading;
