@@ -59,9 +59,9 @@ public static class Host
                 Set(targets, member, string.Join(" ", words.Skip(2)));
             else {
                 string[] args = words.Skip(1).ToArray();
-                object target = targets.FirstOrDefault(t => Method(t, member, args.Length) != null)
-                    ?? throw new ArgumentException("no method " + member + " with " + args.Length + " arguments");
-                MethodInfo m = Method(target, member, args.Length);
+                (object target, MethodInfo m) = targets.Select(t => (t, Method(t, member, args.Length))).FirstOrDefault(p => p.Item2 != null);
+                if (m == null)
+                    throw new ArgumentException("no method " + member + " with " + args.Length + " arguments");
                 m.Invoke(target, m.GetParameters().Select((p, i) => Value(args[i], p.ParameterType)).ToArray());
             }
         }

@@ -141,8 +141,7 @@ public static class Scenes
         qm.Joystick = Make("Joystick", qm.GameBtns);
         qm.mapPnl = Make("mapPnl", ui, false);
         qm.QuestPanel = Make("QuestPanel", ui, false);
-        qm.QuestPanel.AddComponent<Animator>();
-        qm.questAnim = qm.QuestPanel.GetComponent<Animator>();
+        qm.questAnim = qm.QuestPanel.AddComponent<Animator>();
         qm.QuestPnlInfo = Label("QuestPnlInfo", qm.QuestPanel);
         qm.Level = Label("Level", qm.QuestPanel);
         qm.score = Label("score", qm.QuestPanel);
