@@ -81,7 +81,7 @@ public class MainMenu : MonoBehaviour{
 
     void Update()
     {
-        if (ControlFreak2.CF2Input.GetKey(KeyCode.Escape) && ControlFreak2.CF2Input.GetKeyUp(KeyCode.Escape))
+        if (ControlFreak2.CF2Input.GetKeyUp(KeyCode.Escape))
         {
             ExitWindow();
         }

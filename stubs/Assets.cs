@@ -12,7 +12,7 @@ namespace ControlFreak2
         static KeyCode tapped;
         static int frame = -1;
 
-        /// <summary>For the host: the key goes down and up in the next frame.</summary>
+        /// <summary>For the host: the key is held in the next frame and let go in the frame after.</summary>
         public static void Tap(KeyCode key)
         {
             tapped = key;
@@ -20,7 +20,7 @@ namespace ControlFreak2
         }
 
         public static bool GetKey(KeyCode key) => tapped == key && frame == Time.frameCount;
-        public static bool GetKeyUp(KeyCode key) => GetKey(key);
+        public static bool GetKeyUp(KeyCode key) => tapped == key && frame + 1 == Time.frameCount;
     }
 }
 
