@@ -15,8 +15,7 @@ public class DeadbodyRagdoll : MonoBehaviour {
         if (player)
         {
             print("FORCE!!!");
-            Vector3 forced=(transform.position - player.position).normalized;
-            GetComponent<Rigidbody>().AddForce(forced.normalized * Random.Range(50f, 80f), ForceMode.Impulse);
+            GetComponent<Rigidbody>().AddForce((transform.position - player.position).normalized * Random.Range(50f, 80f), ForceMode.Impulse);
         }
     }
 }

@@ -22,7 +22,7 @@ public class Explodable : MonoBehaviour {
     public void hitbyFire()
     {
         if(firePrefab)
-        tempFire=Instantiate(firePrefab, transform.position, firePrefab.transform.rotation) as GameObject;
+        tempFire=Instantiate(firePrefab, transform.position, firePrefab.transform.rotation);
 
         if(!canBurnOnly)
             StartCoroutine(waitAndExplode(blowTimer));

@@ -26,7 +26,7 @@ public class PropsDestroyer : MonoBehaviour {
 		if (popUp) {
 			QuestManager.currentScore = QuestManager.currentScore + Gain;
 			GamePlay.GP.currentPointsText.text = QuestManager.currentScore.ToString ();
-			Transform pt = Instantiate (popUp.transform, transform.position, transform.rotation) as Transform;
+			Transform pt = Instantiate (popUp.transform, transform.position, transform.rotation);
 			pt.GetComponent<DamagePopupC> ().damage = "+" + Gain.ToString ();
 			pt.GetComponent<DamagePopupC> ().fontStyle.normal.textColor = Color.green;
 		}

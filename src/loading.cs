@@ -45,7 +45,6 @@ public class loading : MonoBehaviour
     void showTips()
     {
         // Tips must hold at least one entry, or this lookup goes out of range.
-        int t = Random.Range(0, Tips.Length);
-        tipsTextField.text = Tips[t];
+        tipsTextField.text = Tips[Random.Range(0, Tips.Length)];
     }
 }
