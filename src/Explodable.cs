@@ -14,7 +14,7 @@ public class Explodable : MonoBehaviour {
     public float explosiveForce = 1000.0f;
     public float upwardsForce = 500.0f;
 
-    GameObject tempFire;
+    GameObject fire;
     AudioSource audioSource;
     /// <summary>
     /// Fire spawns at once; unless canBurnOnly is set, the object explodes after blowTimer seconds.
@@ -22,7 +22,7 @@ public class Explodable : MonoBehaviour {
     public void hitbyFire()
     {
         if(firePrefab)
-        tempFire=Instantiate(firePrefab, transform.position, firePrefab.transform.rotation);
+        fire=Instantiate(firePrefab, transform.position, firePrefab.transform.rotation);
 
         if(!canBurnOnly)
             StartCoroutine(waitAndExplode(blowTimer));
@@ -46,7 +46,7 @@ public class Explodable : MonoBehaviour {
 
 	public void explode()
 	{
-		Destroy (tempFire);
+		Destroy (fire);
 		Instantiate(explosionPrefab,transform.position,Quaternion.identity);
 		Vector3 explosionPos = transform.position;
 		Collider[] colliders = Physics.OverlapSphere(explosionPos, explosionRadius);

@@ -26,9 +26,9 @@ public class PropsDestroyer : MonoBehaviour {
 		if (popUp) {
 			QuestManager.currentScore = QuestManager.currentScore + Gain;
 			GamePlay.GP.currentPointsText.text = QuestManager.currentScore.ToString ();
-			Transform pt = Instantiate (popUp.transform, transform.position, transform.rotation);
-			pt.GetComponent<DamagePopupC> ().damage = "+" + Gain.ToString ();
-			pt.GetComponent<DamagePopupC> ().fontStyle.normal.textColor = Color.green;
+			Transform damagePop = Instantiate (popUp.transform, transform.position, transform.rotation);
+			damagePop.GetComponent<DamagePopupC> ().damage = "+" + Gain.ToString ();
+			damagePop.GetComponent<DamagePopupC> ().fontStyle.normal.textColor = Color.green;
 		}
         if (GetComponent<BoxCollider>())
         {

@@ -81,7 +81,7 @@ public class QuestManager : MonoBehaviour {
 		 // temp is set before the coroutine starts so it launches only once per quest.
 		 if (currentQuest < Quest.Length && temp == false && GamePlay.CheckPoint >= CheckPointsInLevel[currentQuest] && enemyDead >= KillsInLevel[currentQuest] && currentScore >= PointsInLevel[currentQuest] && temp == false && FailurePanel.activeSelf == false) {
 			temp = true;
-			StartCoroutine (wait (2.5f));
+			StartCoroutine (waitAndComplete (2.5f));
 		}
 	}
 	public void QuestCompleted () {
@@ -222,8 +222,8 @@ public class QuestManager : MonoBehaviour {
 	/// <summary>
 	/// Both checks happen only after the scaled wait, so the panel has finished appearing.
 	/// </summary>
-	private IEnumerator waitForAnimation (float x) {
-		yield return new WaitForSeconds (x);
+	private IEnumerator waitForAnimation (float seconds) {
+		yield return new WaitForSeconds (seconds);
 		if (pausePanel.activeSelf == true) {
 			resumeBtn.interactable = true;
 			Time.timeScale = 0;
@@ -236,14 +236,14 @@ public class QuestManager : MonoBehaviour {
 		}
 	}
 
-	private IEnumerator wait (float x) {
+	private IEnumerator waitAndComplete (float delay) {
 		
 		GameBtns.SetActive (false);
 		// isCompleted makes QuestCompleted run once per StartGame.
 		if (isCompleted == false) {
 			isCompleted = true;
 
-			yield return new WaitForSeconds (x);
+			yield return new WaitForSeconds (delay);
 			QuestCompleted ();
 			GamePlay.CheckPoint = 0;
 			GamePlay.EatCount = 0;
@@ -260,7 +260,7 @@ public class QuestManager : MonoBehaviour {
 	/// <summary>
 	/// Gives the failure panel 1 s to animate before freezing.
 	/// </summary>
-	IEnumerator stay () {
+	IEnumerator waitAndFreeze () {
 		yield return new WaitForSeconds (1f);
 		Time.timeScale = 0;
 	}
@@ -276,13 +276,13 @@ public class QuestManager : MonoBehaviour {
 		GameBtns.SetActive (false);
 		mapPnl.SetActive (false);
 	
-		StartCoroutine (stay ());
+		StartCoroutine (waitAndFreeze ());
 
 	}
 	public void SlideInOutQuestPanel (){
-	bool b = QuestPanel.GetComponent<Animator> ().GetBool ("open");
-        b = !b;
-		QuestPanel.GetComponent<Animator> ().SetBool ("open", b);
+	bool open = QuestPanel.GetComponent<Animator> ().GetBool ("open");
+        open = !open;
+		QuestPanel.GetComponent<Animator> ().SetBool ("open", open);
 	}
 	/// <summary>
 	/// Resets per-quest counters and refills health and mana. Clearing temp and isCompleted re-arms

@@ -9,7 +9,7 @@ public class VehicleHealth: MonoBehaviour {
     public GameObject DustStorm;
     public AudioClip destroySound;
     public GameObject PointingTarget;
-	bool temp;
+	bool destroyed;
 	QuestManager QM;
 	AudioSource source;
 
@@ -29,10 +29,10 @@ public class VehicleHealth: MonoBehaviour {
 
 	void Update()
 	{
-		// temp stays true after the first pass, so destruction never repeats; other tags only set
-		// temp.
-		if (Health <= 0 && !temp) {
-			temp = true;
+		// destroyed stays true after the first pass, so destruction never repeats; other tags only
+		// set destroyed.
+		if (Health <= 0 && !destroyed) {
+			destroyed = true;
 			// Buildings fall under gravity, split via Exploder, score 50 and are removed after 7
 			// seconds.
 			if (tag == "building") {

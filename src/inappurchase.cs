@@ -23,7 +23,7 @@ public class inappurchase : MonoBehaviour
     int scorecount;
     
     public Transform[] camPos;
-    bool temp;
+    bool initialized;
 	public static int set;
 	public static int count = 0;
 
@@ -40,7 +40,7 @@ public class inappurchase : MonoBehaviour
 
     void Start()
     {
-        temp = false;
+        initialized = false;
         playbtn.SetActive(true);
         start = (gameStartPoint)FindObjectOfType(typeof(gameStartPoint));
         nameInInApp.text = PlayerPrefs.GetString("PlayerName");
@@ -66,7 +66,7 @@ public class inappurchase : MonoBehaviour
     {
         // Runs once, on the first frame. p stays 0 in this class, so only playerData[0] is used;
         // skin 0 is selected and marked owned.
-        if (temp == false)
+        if (initialized == false)
         {
             buyy.SetActive(false);
             p = 0;
@@ -76,7 +76,7 @@ public class inappurchase : MonoBehaviour
             textureNo = 0;
             playerData[p].PlayerBody.material.mainTexture = playerData[p].playerTexture[textureNo];//setting texture to body
             PlayerPrefs.SetInt(playerData[p].playerTexture[textureNo].name, 1);
-            temp = true;
+            initialized = true;
         }
 
         
