@@ -19,7 +19,6 @@ namespace ControlFreak2
             frame = Time.frameCount + 1;
         }
 
-        public static bool GetKey(KeyCode key) => tapped == key && frame == Time.frameCount;
         public static bool GetKeyUp(KeyCode key) => tapped == key && frame + 1 == Time.frameCount;
     }
 }
